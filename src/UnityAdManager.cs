@@ -61,7 +61,7 @@ public class UnityAdManager : MonoBehaviour
     // rewarded video watch quest
     IEnumerator ShowRewardedAdWhenReady()
     {
-        while (!Advertisement.IsReady("rewardedVideo"))
+        while (!Advertisement.IsReady("rewardedVideo") && !AppLovin.IsIncentInterstitialReady())
         {
             yield return null;
         }
@@ -84,6 +84,7 @@ public class UnityAdManager : MonoBehaviour
         else if (PlayerPrefs.GetInt("Max_RewardedAdsMobClicked") > 0)
         {
             watchFor_500Coin = 1;
+            doubleCoinFlag = 0;
             if (PlayerPrefs.GetInt("Max_RewardedAdsMobClicked") == 6)
             {
                 GoogleMobileAdsDemoScript._instance.ShowRewardBasedVideo();
@@ -151,6 +152,7 @@ public class UnityAdManager : MonoBehaviour
     public void ShowRewardedAds_DoubleCoin()
     {
         doubleCoinFlag = 1;
+        watchFor_500Coin = 0;
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             NoInternetAlert.SetActive(true);

@@ -53,13 +53,15 @@ public class AdTests
     [Fact]
     public void RewardedAdOfflineShowsTheAlertAndPaysNothing()
     {
-        game.Run("set UnityRewardedAds 2", "set Max_RewardedAdsMobClicked 5", "offline", "UnityAdManager.ShowRewardedAds_500Coin");
+        game.Run("set UnityRewardedAds 2", "set CurrentCurrency 300", "set Max_RewardedAdsMobClicked 5", "offline", "UnityAdManager.ShowRewardedAds_500Coin");
         Assert.True(game.UI("NoInternetAlert").activeSelf);
         game.Run("UnityAdManager.ShowRewardedAds_DoubleCoin");
         Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
         Assert.Equal(2, PlayerPrefs.GetInt("UnityRewardedAds"));
         game.Run("UnityAdManager.close_InternetAlert");
         Assert.False(game.UI("NoInternetAlert").activeSelf);
+        game.Run("online", "UnityAdManager.ShowRewardedAds_500Coin");
+        Assert.Equal(500, PlayerPrefs.GetInt("Coins"));
     }
 
     [Fact]
@@ -95,7 +97,7 @@ public class AdTests
     [Fact]
     public void SkippedOrFailedUnityAdHidesTheClaimAndGivesNothing()
     {
-        game.Run("set UnityRewardedAds 2", "set Max_RewardedAdsMobClicked 5");
+        game.Run("set UnityRewardedAds 3", "set Max_RewardedAdsMobClicked 5");
         foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
         {
             Advertisement.nextResult = result;
@@ -104,6 +106,9 @@ public class AdTests
             Assert.False(game.UI("ClaimRewardPopup").activeSelf);
             Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
         }
+        Advertisement.nextResult = ShowResult.Finished;
+        game.Run("set CurrentCurrency 300", "UnityAdManager.ShowRewardedAds_DoubleCoin");
+        Assert.Equal(300, PlayerPrefs.GetInt("Coins"));
     }
 
     [Fact]
